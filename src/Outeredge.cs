@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Outeredge : MonoBehaviour
+{
+    public static float DrawDistance = 3000;
+    public Transform cam;
+    public static Vector2 pos;
+    public int chunksize;
+    public int Chunkdist;
+    Dictionary<Vector2, chunk> chunkDic= new Dictionary<Vector2, chunk>();
+    void start()
+    {
+        chunksize = Mapgen.ChunkSize-1;
+        // Chunks checked on each side of the camera. For example, 3000 / 240 rounds to 13, a 27 ×
+        // 27 block.
+        Chunkdist = Mathf.RoundToInt(DrawDistance/chunksize);
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+       // pos is static, so every chunk measures visibility against the same camera position.
+       pos = new Vector2(cam.position.x, cam.position.z);
+       updateChunk();
+       
+    }
+    void updateChunk()
+    {
+        // Camera position expressed in chunk coordinates.
+        int x = Mathf.RoundToInt(pos.x / chunksize);
+        int y = Mathf.RoundToInt(pos.y/chunksize);
+        for (int yoff = -Chunkdist; yoff <= Chunkdist; yoff++) 
+        {
+            for (int xoff = -Chunkdist; xoff <= Chunkdist; xoff++) 
+            {
+                Vector2 ViewdChunk = new Vector2(x+xoff, y+yoff);
+                if (chunkDic.ContainsKey(ViewdChunk))
+                {
+                    chunkDic[ViewdChunk].Updatechunk();
+                }
+                else 
+                {
+                    // A chunk is created the first time it comes into view and kept afterwards.
+                    // Later frames only toggle its visibility.
+                    chunkDic.Add(ViewdChunk, new chunk(ViewdChunk,chunksize));
+                }
+            }
+        }
+    
+    }
+
+    public class chunk 
+    {
+        Vector2 Pose;
+        GameObject meshObject;
+        Bounds bounds;
+        public chunk(Vector2 coord, int size) 
+        {
+            bounds = new Bounds(Pose, Vector2.one * size);
+            Pose = coord * size;
+            Vector3 posV = new Vector3(Pose.x, 0, Pose.y);
+            meshObject = GameObject.CreatePrimitive(PrimitiveType.Plane);
+            meshObject.transform.position = posV;
+            // Unity's Plane primitive is 10 units wide, so size / 10 makes it size units across.
+            meshObject.transform.localScale= Vector3.one * size/10;
+        }
+
+        public void Updatechunk()
+        {
+            // Distance from the camera to the nearest point of the bounds, not to the chunk
+            // centre.
+            float distfromch = Mathf.Sqrt(bounds.SqrDistance(pos));
+            bool vis= distfromch <= DrawDistance;
+            setvis(vis);
+        }
+        public void setvis(bool vis) 
+        {
+            meshObject.SetActive(vis);        
+        }
+    }
+}
