@@ -9,11 +9,11 @@ public class Outeredge : MonoBehaviour
     public int chunksize;
     public int Chunkdist;
     Dictionary<Vector2, chunk> chunkDic= new Dictionary<Vector2, chunk>();
-    void start()
+    void Start()
     {
         chunksize = Mapgen.ChunkSize-1;
-        // Chunks checked on each side of the camera. For example, 3000 / 240 rounds to 13, a 27 ×
-        // 27 block.
+        // Chunks checked on each side of the camera. For example, 3000 / 240 = 12.5 rounds to the
+        // even 12, a 25 × 25 block.
         Chunkdist = Mathf.RoundToInt(DrawDistance/chunksize);
         
     }
@@ -58,8 +58,8 @@ public class Outeredge : MonoBehaviour
         Bounds bounds;
         public chunk(Vector2 coord, int size) 
         {
-            bounds = new Bounds(Pose, Vector2.one * size);
             Pose = coord * size;
+            bounds = new Bounds(Pose, Vector2.one * size);
             Vector3 posV = new Vector3(Pose.x, 0, Pose.y);
             meshObject = GameObject.CreatePrimitive(PrimitiveType.Plane);
             meshObject.transform.position = posV;
