@@ -57,6 +57,7 @@ void Report()
     Console.WriteLine($"Chunks: {chunks.Length}, shown {chunks.Count(c => c.activeSelf)}");
     Biomes biomes = TownScene.Find("Biome Map").GetComponent<Biomes>();
     Texture2D biomeTexture = biomes.textureRender.sharedMaterial.mainTexture;
-    int biomeColours = Enumerable.Range(0, 10000).Select(i => biomeTexture.GetPixel(i % 100, i / 100)).Distinct().Count();
-    Console.WriteLine($"Biome map {biomeTexture.width} x {biomeTexture.height}: {biomeColours} colours, farthest centroid {biomes.centiget()}");
+    Color[] biomeColours = Enumerable.Range(0, 10000).Select(i => biomeTexture.GetPixel(i % 100, i / 100)).Distinct().ToArray();
+    Console.WriteLine($"Biome map {biomeTexture.width} x {biomeTexture.height}, {biomeColours.Length} colours: {string.Join(" ", biomeColours)}");
+    Console.WriteLine($"Farthest centroid from (50, 50): {biomes.centiget()}, at {biomes.centroids[(int)biomes.centiget()]}");
 }
