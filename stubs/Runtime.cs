@@ -8,8 +8,7 @@ namespace UnityEngine
 {
     public class RangeAttribute : System.Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     public static class Random
@@ -40,7 +39,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
     }
 
     public static class Physics
@@ -90,7 +88,7 @@ namespace UnityEngine
                     }
                 }
             }
-            hitInfo = hit ? new RaycastHit { point = new Vector3(from + along * nearest), distance = nearest } : default;
+            hitInfo = hit ? new RaycastHit { point = new Vector3(from + along * nearest) } : default;
             return hit;
         }
 
