@@ -40,24 +40,26 @@ void Report()
     {
         GameObject plane = TownScene.Find("Map Plane");
         Texture2D texture = plane.GetComponent<MeshRenderer>().sharedMaterial.mainTexture;
-        int colours = Enumerable.Range(0, texture.width * texture.height).Select(i => texture.GetPixel(i % texture.width, i / texture.width)).Distinct().Count();
-        Console.WriteLine($"Drawn: {drawMode} texture {texture.width} x {texture.height} with {colours} colours on the Map Plane, scaled {plane.transform.localScale}");
+        Console.WriteLine($"Drawn: {drawMode} texture {texture.width} x {texture.height} with {Colours(texture).Length} colours on the Map Plane, scaled {plane.transform.localScale}");
     }
     GameObject town = TownScene.Find("Town");
     Console.WriteLine($"Town at {town.transform.position}");
     Test layout = TownScene.Find("Town Builder").GetComponent<Test>();
     Console.WriteLine($"Town layout: {layout.points.Count} points, the hall at point {layout.closest}");
-    Console.WriteLine("Copies: " + string.Join(", ", new[] { "Town Hall", "Hall", "Plot", "House A", "House B", "Tree", "Path" }.Select(n => $"{n} {TownScene.Count(n)}")));
-    float[] pathHeights = Engine.Objects.Where(o => o.name == "Path(Clone)").Select(o => o.transform.position.y).ToArray();
+    Console.WriteLine("Copies: " + string.Join(", ", new[] { "Town Hall", "Hall", "Plot", "House A", "House B", "Tree", "Path" }.Select(n => $"{n} {TownScene.Copies(n).Length}")));
+    float[] pathHeights = TownScene.Copies("Path").Select(o => o.transform.position.y).ToArray();
     Console.WriteLine($"Path pieces from height {pathHeights.Min():F1} to {pathHeights.Max():F1}; the town at {town.transform.position.y:F1}");
-    Console.WriteLine($"Forest: {Engine.Objects.Count(o => o.transform.parent == TownScene.Find("Forest").transform)} trees");
+    Console.WriteLine($"Forest: {TownScene.Under(TownScene.Find("Forest")).Length} trees");
     Vector3 fromTown = TownScene.Find("Main Camera").transform.position - town.transform.position;
     Console.WriteLine($"Camera at {MathF.Atan2(fromTown.z, fromTown.x) * 180 / MathF.PI:F1} degrees round the town, {MathF.Sqrt(fromTown.x * fromTown.x + fromTown.z * fromTown.z):F1} from it, height {fromTown.y:F1} above it");
     GameObject[] chunks = Engine.Objects.Where(o => o.name == "Plane").ToArray();
     Console.WriteLine($"Chunks: {chunks.Length}, shown {chunks.Count(c => c.activeSelf)}");
     Biomes biomes = TownScene.Find("Biome Map").GetComponent<Biomes>();
     Texture2D biomeTexture = biomes.textureRender.sharedMaterial.mainTexture;
-    Color[] biomeColours = Enumerable.Range(0, 10000).Select(i => biomeTexture.GetPixel(i % 100, i / 100)).Distinct().ToArray();
+    Color[] biomeColours = Colours(biomeTexture);
     Console.WriteLine($"Biome map {biomeTexture.width} x {biomeTexture.height}, {biomeColours.Length} colours: {string.Join(" ", biomeColours)}");
     Console.WriteLine($"Farthest centroid from (50, 50): {biomes.centiget()}, at {biomes.centroids[(int)biomes.centiget()]}");
 }
+
+Color[] Colours(Texture2D texture) =>
+    Enumerable.Range(0, texture.width * texture.height).Select(i => texture.GetPixel(i % texture.width, i / texture.width)).Distinct().ToArray();

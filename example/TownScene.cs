@@ -10,8 +10,10 @@ public static class TownScene
 {
     public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
 
-    /// <summary>How many copies of the prefab of this name the scene holds.</summary>
-    public static int Count(string name) => Engine.Objects.Count(o => o.name == name + "(Clone)");
+    /// <summary>The copies of the prefab of this name that the scene holds.</summary>
+    public static GameObject[] Copies(string name) => Engine.Objects.Where(o => o.name == name + "(Clone)").ToArray();
+
+    public static GameObject[] Under(GameObject parent) => Engine.Objects.Where(o => o.transform.parent == parent.transform).ToArray();
 
     public static void Build(Mapgen.Drawmode drawMode)
     {

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -27,10 +26,6 @@ static class Played
     public static float[,] HeightMap() =>
         SimplexNoise.GenerateNoiseMap(Mapgen.ChunkSize, Mapgen.ChunkSize, Mapgen.seed, Mapgen.noiseScale, Mapgen.octaves,
             Mapgen.persistance, Mapgen.lacunarity, Mapgen.offset, Mapgen.townLocal, Mapgen.townsize, Mapgen.getCoordinate);
-
-    public static GameObject[] Copies(string name) => Engine.Objects.Where(o => o.name == name + "(Clone)").ToArray();
-
-    public static GameObject[] Under(GameObject parent) => Engine.Objects.Where(o => o.transform.parent == parent.transform).ToArray();
 
     public static void Near(Vector3 expected, Vector3 actual, double tolerance = 0.01)
     {

@@ -50,8 +50,8 @@ public class SceneTests
         Assert.Equal("Town", SceneManager.GetActiveScene().name);
         Assert.Empty(Engine.Objects.Intersect(before));
         Assert.NotEqual((old.seed, old.townLocal.x, old.townLocal.y), (Played.Mapgen.seed, Played.Mapgen.townLocal.x, Played.Mapgen.townLocal.y));
-        Assert.Single(Played.Copies("Town Hall"));
-        Assert.NotEmpty(Played.Copies("Plot"));
+        Assert.Single(TownScene.Copies("Town Hall"));
+        Assert.NotEmpty(TownScene.Copies("Plot"));
     }
 
     [Fact]

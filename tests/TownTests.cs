@@ -25,10 +25,10 @@ public class TownTests
         }
         Assert.All(layout.points, p => Assert.True(Vector2.Distance(p, new Vector2(6, 6)) >= Vector2.Distance(centre, new Vector2(6, 6))));
 
-        GameObject hall = Assert.Single(Played.Copies("Town Hall"));
+        GameObject hall = Assert.Single(TownScene.Copies("Town Hall"));
         Played.Near(new Vector3(0, 0, 0), hall.transform.localPosition);
         Played.Near(Vector3.one * 10, hall.transform.localScale);
-        GameObject[] plots = Played.Copies("Plot");
+        GameObject[] plots = TownScene.Copies("Plot");
         Vector2[] others = layout.points.Where((p, i) => i != layout.closest).ToArray();
         Assert.Equal(others.Length, plots.Length);
         for (int i = 0; i < plots.Length; i++)
@@ -39,7 +39,7 @@ public class TownTests
 
         // Paths run 100 above the town: along x on a point's row, then turned 90° along z. With no
         // terrain mesh to land on, they stay there.
-        GameObject[] paths = Played.Copies("Path");
+        GameObject[] paths = TownScene.Copies("Path");
         Assert.All(paths, p => Assert.Equal(TownScene.Find("Town").transform.position.y + 100, p.transform.position.y, 0.01));
         GameObject[] alongX = paths.Where(p => Math.Abs(p.transform.eulerAngles.y) < 0.01).ToArray();
         Assert.NotEmpty(alongX);
@@ -52,9 +52,9 @@ public class TownTests
     public void TownHallPutsAHallInIt()
     {
         Played.Town(Mapgen.Drawmode.Noisemap, 0.2f);
-        GameObject townHall = Assert.Single(Played.Copies("Town Hall"));
+        GameObject townHall = Assert.Single(TownScene.Copies("Town Hall"));
 
-        GameObject hall = Assert.Single(Played.Under(townHall));
+        GameObject hall = Assert.Single(TownScene.Under(townHall));
         Assert.Equal("Hall(Clone)", hall.name);
         Played.Near(townHall.transform.position, hall.transform.position);
     }
@@ -73,10 +73,10 @@ public class TownTests
         {
             Console.SetError(error);
         }
-        GameObject[] plots = Played.Copies("Plot");
-        GameObject[] built = plots.SelectMany(Played.Under).ToArray();
+        GameObject[] plots = TownScene.Copies("Plot");
+        GameObject[] built = plots.SelectMany(TownScene.Under).ToArray();
 
-        Assert.All(plots, p => Assert.True(Played.Under(p).Length <= 1));
+        Assert.All(plots, p => Assert.True(TownScene.Under(p).Length <= 1));
         Assert.Contains(built, b => b.name != "Tree(Clone)");
         foreach (GameObject house in built.Where(b => b.name != "Tree(Clone)"))
         {
@@ -86,8 +86,8 @@ public class TownTests
         Assert.Equal(built.Count(b => b.name == "Tree(Clone)"), log.ToString().Split('\n').Count(l => l.Trim() == "TREE"));
 
         Played.Town(Mapgen.Drawmode.Noisemap, 0.3f, () => TownScene.Find("Plot").GetComponent<BuildingSpwan>().spawnchance = 0);
-        Assert.NotEmpty(Played.Copies("Plot"));
-        Assert.All(Played.Copies("Plot"), p => Assert.Empty(Played.Under(p)));
+        Assert.NotEmpty(TownScene.Copies("Plot"));
+        Assert.All(TownScene.Copies("Plot"), p => Assert.Empty(TownScene.Under(p)));
     }
 
     [Fact]
@@ -97,7 +97,7 @@ public class TownTests
         GameObject forest = TownScene.Find("Forest");
         TerrainScatter scatter = forest.GetComponent<TerrainScatter>();
         Vector2 centre = scatter.points[scatter.closest];
-        GameObject[] trees = Played.Under(forest);
+        GameObject[] trees = TownScene.Under(forest);
 
         Assert.True(trees.Length > 50);
         Assert.Equal(scatter.points.Count, trees.Length);
@@ -114,7 +114,7 @@ public class TownTests
     {
         Played.Town(Mapgen.Drawmode.MeshMap, 0.3f);
         Vector3[] vertices = TownScene.Find("Terrain").GetComponent<MeshFilter>().sharedMesh.vertices;
-        GameObject[] dropped = Played.Copies("Path").Concat(Played.Under(TownScene.Find("Forest"))).ToArray();
+        GameObject[] dropped = TownScene.Copies("Path").Concat(TownScene.Under(TownScene.Find("Forest"))).ToArray();
 
         Assert.True(dropped.Length > 100);
         foreach (GameObject piece in dropped)
