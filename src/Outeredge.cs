@@ -9,6 +9,9 @@ public class Outeredge : MonoBehaviour
     public int chunksize;
     public int Chunkdist;
     Dictionary<Vector2, chunk> chunkDic= new Dictionary<Vector2, chunk>();
+    // Chunks left visible by the last update; hidden first, so one that leaves the checked grid
+    // does not stay shown.
+    List<chunk> chunksVisible = new List<chunk>();
     void Start()
     {
         chunksize = Mapgen.ChunkSize-1;
@@ -31,6 +34,11 @@ public class Outeredge : MonoBehaviour
         // Camera position expressed in chunk coordinates.
         int x = Mathf.RoundToInt(pos.x / chunksize);
         int y = Mathf.RoundToInt(pos.y/chunksize);
+        foreach (chunk shown in chunksVisible)
+        {
+            shown.setvis(false);
+        }
+        chunksVisible.Clear();
         for (int yoff = -Chunkdist; yoff <= Chunkdist; yoff++) 
         {
             for (int xoff = -Chunkdist; xoff <= Chunkdist; xoff++) 
@@ -39,12 +47,17 @@ public class Outeredge : MonoBehaviour
                 if (chunkDic.ContainsKey(ViewdChunk))
                 {
                     chunkDic[ViewdChunk].Updatechunk();
+                    if (chunkDic[ViewdChunk].isvis())
+                    {
+                        chunksVisible.Add(chunkDic[ViewdChunk]);
+                    }
                 }
                 else 
                 {
                     // A chunk is created the first time it comes into view and kept afterwards.
                     // Later frames only toggle its visibility.
                     chunkDic.Add(ViewdChunk, new chunk(ViewdChunk,chunksize));
+                    chunksVisible.Add(chunkDic[ViewdChunk]);
                 }
             }
         }
@@ -78,6 +91,10 @@ public class Outeredge : MonoBehaviour
         public void setvis(bool vis) 
         {
             meshObject.SetActive(vis);        
+        }
+        public bool isvis()
+        {
+            return meshObject.activeSelf;
         }
     }
 }

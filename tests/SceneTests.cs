@@ -100,5 +100,7 @@ public class SceneTests
         cam.position = new Vector3(48000, 800, 48000);
         Engine.Frame(1f / 60);
         Assert.Contains(Engine.Objects, o => o.name == "Plane" && o.transform.position.x == 200 * 240 && o.transform.position.z == 200 * 240);
+        // The chunks round the old place have left the checked grid, and none stays shown.
+        Assert.All(chunks, c => Assert.False(c.activeSelf));
     }
 }
