@@ -3,18 +3,18 @@ using UnityEngine;
 
 public static class PoissonDiscSampling
 { 
-    public static List<Vector2> GeneratePoints(float R, Vector2 sapReg, int numSamplesBeforeRejection = 30)
+    public static List<Vector2> GeneratePoints(float R, Vector2 sampleRegionSize, int numSamplesBeforeRejection = 30)
     {
         // Cells of R/√2 have a diagonal of exactly R, so each cell can hold at most one accepted
         // point. For example, R = 2 gives cells about 1.414 wide.
         float CellSize = R / Mathf.Sqrt(2);
         // Each cell holds its point index plus one, so 0 means the cell is empty.
-        int[,] gird = new int[Mathf.CeilToInt(sapReg.x/CellSize),Mathf.CeilToInt(sapReg.y / CellSize)];
+        int[,] grid = new int[Mathf.CeilToInt(sampleRegionSize.x/CellSize),Mathf.CeilToInt(sampleRegionSize.y / CellSize)];
         List<Vector2> points = new List<Vector2>();
         List<Vector2> SpawnPoints = new List<Vector2>();
 
         // Sampling grows outward from the region centre.
-        SpawnPoints.Add(sapReg / 2);
+        SpawnPoints.Add(sampleRegionSize / 2);
         while (SpawnPoints.Count > 0) 
         {
             int SpawnIndex = UnityEngine.Random.Range(0, SpawnPoints.Count);
@@ -26,12 +26,12 @@ public static class PoissonDiscSampling
                 Vector2 dir=new Vector2(Mathf.Sin(Angle),Mathf.Cos(Angle));
                 // Candidates lie in a ring between R and 2R from the active point.
                 Vector2 candidate = SpawnCenter + dir * Random.Range(R, 2 * R);
-                if (Valiation(candidate, sapReg, CellSize,R, points, gird))
+                if (IsValid(candidate, sampleRegionSize, CellSize,R, points, grid))
                 {
                     points.Add(candidate);
                     SpawnPoints.Add(candidate);
                     // Stores Count, which is the new index plus one, so 0 keeps meaning empty.
-                    gird[(int)(candidate.x/CellSize),(int)(candidate.y/CellSize)]=points.Count;
+                    grid[(int)(candidate.x/CellSize),(int)(candidate.y/CellSize)]=points.Count;
                     CandidateAccepted = true;
                     break;
                 }
@@ -45,12 +45,12 @@ public static class PoissonDiscSampling
         }
         return points;
     }
-    static bool Valiation(Vector2 Possi,Vector2 SapReg, float cellSize, float R, List<Vector2> points, int[,] grid) 
+    static bool IsValid(Vector2 candidate,Vector2 sampleRegionSize, float cellSize, float R, List<Vector2> points, int[,] grid) 
     {
-        if (Possi.x >= 0 && Possi.x < SapReg.x && Possi.y >= 0 && Possi.y < SapReg.y)
+        if (candidate.x >= 0 && candidate.x < sampleRegionSize.x && candidate.y >= 0 && candidate.y < sampleRegionSize.y)
         {
-            int cellX = (int)(Possi.x / cellSize);
-            int cellY = (int)(Possi.y / cellSize);
+            int cellX = (int)(candidate.x / cellSize);
+            int cellY = (int)(candidate.y / cellSize);
             // Two cells of width R/√2 span about 1.41R, which covers every cell that could hold a
             // point closer than R.
             int StartX = Mathf.Max(0, cellX - 2);
@@ -65,7 +65,7 @@ public static class PoissonDiscSampling
                     int pointIndex = grid[x, y] - 1;
                     if(pointIndex != -1)
                     {
-                        float sqrDst = (Possi - points[pointIndex]).sqrMagnitude;
+                        float sqrDst = (candidate - points[pointIndex]).sqrMagnitude;
                         if (sqrDst < R*R)
                         {
                             return false;
