@@ -11,33 +11,33 @@ public static class MeshGen
         float topLefty =(height-1)*0.5f;
         // Lod 0 steps every vertex. Otherwise the step is 2 × Lod, so Lod 3 keeps every 6th
         // vertex.
-        int meshSimpIn= (Lod == 0) ? 1 : Lod * 2;
+        int meshSimplificationIncrement= (Lod == 0) ? 1 : Lod * 2;
         // Vertices per row. For example, 241 wide with step 4 gives 240 / 4 + 1 = 61. Width is
         // used for both axes, so the map must be square.
-        int vertIc = (width - 1) / meshSimpIn+1;
+        int verticesPerLine = (width - 1) / meshSimplificationIncrement+1;
 
-        MeshData Mesh = new MeshData(vertIc,vertIc);
-        int vertIc1=0;
+        MeshData meshData = new MeshData(verticesPerLine,verticesPerLine);
+        int vertexIndex=0;
 
-        for (int y = 0; y < height; y+=meshSimpIn) 
+        for (int y = 0; y < height; y+=meshSimplificationIncrement) 
         {
-            for (int x = 0;x<width;x+=meshSimpIn) 
+            for (int x = 0;x<width;x+=meshSimplificationIncrement) 
             {
-                Mesh.vertices[vertIc1] = new Vector3(topLeftx + x, heightCurve.Evaluate(heightMap[x, y]) * heightmulti, topLefty - y);
+                meshData.vertices[vertexIndex] = new Vector3(topLeftx + x, heightCurve.Evaluate(heightMap[x, y]) * heightmulti, topLefty - y);
                 // UVs divide by the full width, so the last vertex reaches 240/241, not 1.
-                Mesh.uvs[vertIc1] = new Vector2((float)x/(float)width, (float)y/(float)height);
+                meshData.uvs[vertexIndex] = new Vector2((float)x/width, (float)y/height);
 
                 if (x < width - 1 && y < height - 1) 
                 {
                     // Two triangles per quad, built from this vertex, its right neighbour and the
                     // two below it. Vertex order decides which side faces out.
-                    Mesh.AddTriangle(vertIc1,vertIc1+vertIc+1,vertIc1+vertIc);
-                    Mesh.AddTriangle(vertIc1 + vertIc + 1, vertIc1, vertIc1 + 1);
+                    meshData.AddTriangle(vertexIndex,vertexIndex+verticesPerLine+1,vertexIndex+verticesPerLine);
+                    meshData.AddTriangle(vertexIndex + verticesPerLine + 1, vertexIndex, vertexIndex + 1);
                 }
-                vertIc1++;
+                vertexIndex++;
             }
         }
-        return Mesh;
+        return meshData;
     }
 }
 public class MeshData
@@ -67,13 +67,13 @@ public class MeshData
 
     public Mesh CreateMesh() 
     {
-        Mesh Mesh = new Mesh 
+        Mesh mesh = new Mesh 
         {
         vertices = vertices,
         triangles = triangles,
         uv = uvs,            
         };
-        Mesh.RecalculateNormals();
-        return Mesh;
+        mesh.RecalculateNormals();
+        return mesh;
     }
 }
