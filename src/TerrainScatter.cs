@@ -28,15 +28,15 @@ public class TerrainScatter : MonoBehaviour
             int i = 0;
             // Points 1000 or more from the centre are never picked, and closest stays 0 in that
             // case.
-            float cldist = 1000;
+            float closestDist = 1000;
             foreach (Vector2 point in points)
             {
                 // Finds the point nearest the region centre. It becomes the local origin of the
                 // town.
                 float Distance = Mathf.Sqrt(Mathf.Pow(((regionSize.x / 2) - point.x), 2) + Mathf.Pow(((regionSize.y / 2) - point.y), 2));
-                if (cldist > Distance)
+                if (closestDist > Distance)
                 {
-                    cldist = Distance;
+                    closestDist = Distance;
                     closest = i;
                 }
                 i++;

@@ -31,13 +31,13 @@ public class Test : MonoBehaviour
             int i = 0;
             // Points 1000 or more from the centre are never picked, and closest stays 0 in that
             // case.
-            float cldist = 1000;
+            float closestDist = 1000;
             foreach (Vector2 point in points)
             {
                 float Distance = Mathf.Sqrt(Mathf.Pow(((regionSize.x / 2) - point.x), 2) + Mathf.Pow(((regionSize.y / 2) - point.y), 2));
-                if (cldist > Distance)
+                if (closestDist > Distance)
                 {
-                    cldist = Distance;
+                    closestDist = Distance;
                     closest = i;
                 }
                 i++;
@@ -90,57 +90,57 @@ public class Test : MonoBehaviour
         {
             // Endpoints are rounded to whole sample units. Pieces are then placed every 0.1 units,
             // which is 1 world unit after the ×10 scale.
-            float iter1 = Mathf.RoundToInt(points[i].x);
-            float iter2 = Mathf.RoundToInt(points[i+1].x);
-            float iter3 = Mathf.RoundToInt(points[i].y);
-            float iter4 = Mathf.RoundToInt(points[i + 1].y);
+            float pathX = Mathf.RoundToInt(points[i].x);
+            float endX = Mathf.RoundToInt(points[i+1].x);
+            float pathY = Mathf.RoundToInt(points[i].y);
+            float endY = Mathf.RoundToInt(points[i + 1].y);
             // The direction comes from the unrounded difference. If both x values round to the
             // same whole number, the leg loop does not run, but the end piece is still placed.
             if (points[i].x - points[i + 1].x > 0)
             {
                 
-                while (iter1 > iter2)
+                while (pathX > endX)
                 {
                     // Local y is 10 × 10 = 100, so pieces start well above the town.
-                    Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, points[i].y - points[closest].y) * 10;
+                    Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, points[i].y - points[closest].y) * 10;
                     Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = mypoint;
 
                     // Repeated float steps of 0.1 drift slightly, so the last piece can land just
-                    // short of or past iter2.
-                    iter1-=0.1f;
+                    // short of or past endX.
+                    pathX-=0.1f;
 
                 }
                 // One more piece at the corner where the x leg turns into the y leg.
-                Vector3 mypoints = new Vector3(iter1 - points[closest].x, 10, points[i].y - points[closest].y) * 10;
-                Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = mypoints;
+                Vector3 corner = new Vector3(pathX - points[closest].x, 10, points[i].y - points[closest].y) * 10;
+                Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = corner;
 
                 if (points[i].y - points[i + 1].y > 0)
                 {
-                    while (iter3 > iter4)
+                    while (pathY > endY)
                     {
-                        Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, iter3 - points[closest].y) * 10;
-                        GameObject oj = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
+                        Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, pathY - points[closest].y) * 10;
+                        GameObject piece = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
 
-                        oj.transform.localPosition = mypoint;
+                        piece.transform.localPosition = mypoint;
                         // Pieces on the y leg are turned 90 degrees about world y to run across
                         // the x leg.
-                        oj.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
+                        piece.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
 
-                        iter3 -= 0.1f;
+                        pathY -= 0.1f;
 
                     }
                 }
                 if (points[i].y - points[i + 1].y < 0)
                 {
-                    while (iter3 < iter4)
+                    while (pathY < endY)
                     {
-                        Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, iter3 - points[closest].y) * 10;
-                        GameObject oj = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
+                        Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, pathY - points[closest].y) * 10;
+                        GameObject piece = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
 
-                        oj.transform.localPosition = mypoint;
-                        oj.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
+                        piece.transform.localPosition = mypoint;
+                        piece.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
 
-                        iter3 += 0.1f;
+                        pathY += 0.1f;
 
                     }
                 }
@@ -149,43 +149,43 @@ public class Test : MonoBehaviour
             if (points[i].x - points[i + 1].x < 0)
             {
 
-                while (iter1 < iter2)
+                while (pathX < endX)
                 {
-                    Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, points[i].y - points[closest].y) * 10;
+                    Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, points[i].y - points[closest].y) * 10;
                     Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = mypoint;
 
-                    iter1 += 0.1f;
+                    pathX += 0.1f;
 
                 }
-                Vector3 mypoints = new Vector3(iter1 - points[closest].x, 10, points[i].y - points[closest].y) * 10;
-                Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = mypoints;
+                Vector3 corner = new Vector3(pathX - points[closest].x, 10, points[i].y - points[closest].y) * 10;
+                Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform).transform.localPosition = corner;
                 if (points[i].y - points[i + 1].y > 0)
                 {
-                    while (iter3 > iter4)
+                    while (pathY > endY)
                     {
-                        Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, iter3 - points[closest].y) * 10;
-                        GameObject oj = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
+                        Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, pathY - points[closest].y) * 10;
+                        GameObject piece = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
 
 
-                        oj.transform.localPosition = mypoint;
-                        oj.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
+                        piece.transform.localPosition = mypoint;
+                        piece.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
 
-                        iter3 -= 0.1f;
+                        pathY -= 0.1f;
 
                     }
                 }
                 if (points[i].y - points[i + 1].y < 0)
                 {
-                    while (iter3 < iter4)
+                    while (pathY < endY)
                     {
-                        Vector3 mypoint = new Vector3(iter1 - points[closest].x, 10, iter3 - points[closest].y) * 10;
-                        GameObject oj = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
+                        Vector3 mypoint = new Vector3(pathX - points[closest].x, 10, pathY - points[closest].y) * 10;
+                        GameObject piece = Instantiate(pathing, transform.position, quaternion.identity, gameObject.transform);
 
 
-                        oj.transform.localPosition = mypoint;
-                        oj.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
+                        piece.transform.localPosition = mypoint;
+                        piece.transform.eulerAngles = new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z);
 
-                        iter3 += 0.1f;
+                        pathY += 0.1f;
 
                     }
                 }
