@@ -34,7 +34,7 @@ public class Biomes : MonoBehaviour
             }
         }
 
-        return GetImaageFromColorArray(pixelColors);
+        return GetImageFromColorArray(pixelColors);
     }
 
     int GetCentroidIndex(Vector2Int pixPos, Vector2Int[] centroids)
@@ -55,7 +55,7 @@ public class Biomes : MonoBehaviour
         return index;
     }
 
-    Texture2D GetImaageFromColorArray(Color[] pixelColors)
+    Texture2D GetImageFromColorArray(Color[] pixelColors)
     { 
         Texture2D texture2D = new Texture2D(imgDim.x, imgDim.y);
         texture2D.filterMode = FilterMode.Point;
@@ -71,21 +71,21 @@ public class Biomes : MonoBehaviour
     /// </summary>
     public float centiget() 
     {
-        float mid = 0;
+        float farthestIndex = 0;
         float dist = 0;
         for (int i = 0; i < centroids.Length; i++) 
         {
             float distX = (centroids[i].x - 50f) * (centroids[i].x - 50f);
             float distY = (centroids[i].y - 50f) * (centroids[i].y - 50f);
-            float goog = Mathf.Sqrt(distX + distY);
-            if (dist < goog)
+            float centroidDist = Mathf.Sqrt(distX + distY);
+            if (dist < centroidDist)
             {
-                dist = goog;
-                mid = i;
+                dist = centroidDist;
+                farthestIndex = i;
             }
         
         }
-        return mid;
+        return farthestIndex;
     }
     
 

@@ -43,21 +43,21 @@ public class Outeredge : MonoBehaviour
         {
             for (int xoff = -Chunkdist; xoff <= Chunkdist; xoff++) 
             {
-                Vector2 ViewdChunk = new Vector2(x+xoff, y+yoff);
-                if (chunkDic.ContainsKey(ViewdChunk))
+                Vector2 viewedChunkCoord = new Vector2(x+xoff, y+yoff);
+                if (chunkDic.ContainsKey(viewedChunkCoord))
                 {
-                    chunkDic[ViewdChunk].Updatechunk();
-                    if (chunkDic[ViewdChunk].isvis())
+                    chunkDic[viewedChunkCoord].Updatechunk();
+                    if (chunkDic[viewedChunkCoord].isvis())
                     {
-                        chunksVisible.Add(chunkDic[ViewdChunk]);
+                        chunksVisible.Add(chunkDic[viewedChunkCoord]);
                     }
                 }
                 else 
                 {
                     // A chunk is created the first time it comes into view and kept afterwards.
                     // Later frames only toggle its visibility.
-                    chunkDic.Add(ViewdChunk, new chunk(ViewdChunk,chunksize));
-                    chunksVisible.Add(chunkDic[ViewdChunk]);
+                    chunkDic.Add(viewedChunkCoord, new chunk(viewedChunkCoord,chunksize));
+                    chunksVisible.Add(chunkDic[viewedChunkCoord]);
                 }
             }
         }
@@ -66,14 +66,14 @@ public class Outeredge : MonoBehaviour
 
     public class chunk 
     {
-        Vector2 Pose;
+        Vector2 position;
         GameObject meshObject;
         Bounds bounds;
         public chunk(Vector2 coord, int size) 
         {
-            Pose = coord * size;
-            bounds = new Bounds(Pose, Vector2.one * size);
-            Vector3 posV = new Vector3(Pose.x, 0, Pose.y);
+            position = coord * size;
+            bounds = new Bounds(position, Vector2.one * size);
+            Vector3 posV = new Vector3(position.x, 0, position.y);
             meshObject = GameObject.CreatePrimitive(PrimitiveType.Plane);
             meshObject.transform.position = posV;
             // Unity's Plane primitive is 10 units wide, so size / 10 makes it size units across.
@@ -84,8 +84,8 @@ public class Outeredge : MonoBehaviour
         {
             // Distance from the camera to the nearest point of the bounds, not to the chunk
             // centre.
-            float distfromch = Mathf.Sqrt(bounds.SqrDistance(pos));
-            bool vis= distfromch <= DrawDistance;
+            float distFromChunk = Mathf.Sqrt(bounds.SqrDistance(pos));
+            bool vis= distFromChunk <= DrawDistance;
             setvis(vis);
         }
         public void setvis(bool vis) 

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public static class TxtGen
 {
-    public static Texture2D texturefrommap(Color[] colormap, int width, int hieght) 
+    public static Texture2D texturefrommap(Color[] colormap, int width, int height) 
     {
-        Texture2D texture= new Texture2D(width, hieght);
+        Texture2D texture= new Texture2D(width, height);
         // Point filtering keeps the colour bands sharp. Clamp stops the edge pixels wrapping
         // around.
         texture.filterMode= FilterMode.Point;
