@@ -25,7 +25,6 @@ public class BuildingSpwan : MonoBehaviour
             if (i >= house.Length)
             {
                 Debug.Log("TREE");
-                Vector3 rot = UnityEngine.Quaternion.identity.eulerAngles;
 
                 Instantiate(assets[UnityEngine.Random.Range(0, assets.Length)], transform.position, UnityEngine.Quaternion.identity, gameObject.transform);
 

@@ -10,7 +10,7 @@ public static class SimplexNoise
         {
             sum = sum + a[i];
         }
-        return (float)sum / n;
+        return sum / n;
     }
     public static float[,] GenerateNoiseMap(int mapWidth, int mapHeight, int seed, float scale, int octaves, float persistance, float lacunarity, Vector2 offset, Vector2Int townlocal, float ts, GetCoordinate getCoordinate)
     {
