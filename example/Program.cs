@@ -1,5 +1,5 @@
 // The start. It does the engine's part: loads the "Town" scene, plays it at 60 frames a second,
-// moves the sun slider, presses Regenerate, and prints what each job produced.
+// moves the sun slider, presses Regenerate, and prints what each part produced.
 // dotnet run --project example [Noisemap|Colormap|MeshMap]
 using System;
 using System.Linq;
